@@ -50,7 +50,7 @@ namespace FaceAndLips
             {
                 if (string.IsNullOrEmpty(value))
                 {
-                    if (string.IsNullOrEmpty(EnglishName) || CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower() == "h")
+                    if (string.IsNullOrEmpty(EnglishName) || CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower() == "ja")
                     {
                         base.Text = ItemName;
                     }
