@@ -235,7 +235,9 @@ namespace FaceAndLips
                 }
                 if (filterGraph != null)
                 {
-                    Marshal.ReleaseComObject(filterGraph as object);
+                    // DirectShow の代替 (stubs/DirectShowLib) のグラフは COM オブジェクトではない
+                    if (Marshal.IsComObject(filterGraph))
+                        Marshal.ReleaseComObject(filterGraph as object);
                     filterGraph = null;
                     isVideo = false;
                 }
@@ -520,7 +522,7 @@ namespace FaceAndLips
 
         public int GetXPosition(long milisec)
         {
-            return (int)((milisec / 10000000.0) * Zoom * 30.0);
+            return (int)Math.Round((milisec / 10000000.0) * Zoom * 30.0);
         }
 
         public long GetMediaPosition(long x)
@@ -615,7 +617,8 @@ namespace FaceAndLips
             base.Dispose(disposing);
             if (filterGraph != null)
             {
-                Marshal.ReleaseComObject(filterGraph as object);
+                if (Marshal.IsComObject(filterGraph))
+                    Marshal.ReleaseComObject(filterGraph as object);
                 filterGraph = null;
             }
         }

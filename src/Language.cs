@@ -1,0 +1,9 @@
+namespace FaceAndLips {
+    /// <summary>
+    /// 表示言語
+    /// </summary>
+	internal enum Language
+	{
+		ja = 0
+	}
+}
