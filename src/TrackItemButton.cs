@@ -36,6 +36,16 @@ namespace FaceAndLips
             mousedownPos = e.Location;
         }
 
+        protected override void OnMouseMove(MouseEventArgs mevent)
+        {
+            base.OnMouseMove(mevent);
+            if (mousedown && (Math.Abs(mevent.X - mousedownPos.X) > SystemInformation.DragSize.Width || Math.Abs(mevent.Y - mousedownPos.Y) > SystemInformation.DragSize.Height))
+            {
+                mousedown = false;
+                DoDragDrop(this, DragDropEffects.Copy);
+            }
+        }
+
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
             base.OnMouseUp(mevent);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace FaceAndLips
@@ -15,6 +16,7 @@ namespace FaceAndLips
         private propLayoutPanel flow;
         private RenderPanel pmd;
         private WavePanel wave;
+        private SequencePanel sequence;
         private Dictionary<string, TrackItemButton> itemlist = new Dictionary<string, TrackItemButton>();
         private OptionValues options = new OptionValues();
 
@@ -54,6 +56,32 @@ namespace FaceAndLips
             mainSplitContainer.Panel1.Controls.Add(renderSplitContainer);
             mainSplitContainer.Panel2.Controls.Add(wave);
 
+            sequence = new SequencePanel();
+            sequence.Dock = DockStyle.Fill;
+            int tracks = 0;
+            foreach (int track in options.TracksForItem.Values)
+            {
+                tracks = Math.Max(tracks, track);
+            }
+            for (int i = 0; i < tracks; i++)
+            {
+                sequence.AddTrack();
+            }
+            sequence.SequenceWidth = wave.SequenceWidth;
+            sequence.TimeLineInterval = wave.TimeLineFrame;
+            sequence.TrackDragEnter += sequence_TrackDragEnter;
+            sequence.TrackDragOver += sequence_TrackDragOver;
+            sequence.TrackDragLeave += delegate(object o, EventArgs e) { ((TrackPanel)o).HideTempTrackItem(); };
+            sequence.TrackDragDrop += sequence_TrackDragDrop;
+            sequence.MoveScrollBar += delegate(int value) { wave.Position = value; };
+            sequence.SelectedRange += delegate(SelectRange range) { wave.SetTrackItemRange(range); };
+            sequence.ChangeEnd += delegate(bool changed) { sequence.Refresh(); };
+            sequence.Rename += delegate(TrackItem item) { item.EnglishName = itemlist.ContainsKey(item.ItemName) ? itemlist[item.ItemName].EnglishName : null; };
+            wave.Scroll += delegate { sequence.Position = wave.Position; sequence.Refresh(); };
+            wave.ChangeSequenceWidth += delegate { sequence.SequenceWidth = wave.SequenceWidth; sequence.Refresh(); };
+            mainSplitContainer.Panel2.Controls.Add(sequence);
+            sequence.BringToFront();
+
             playTimer = new Timer();
             playTimer.Interval = 30;
             playTimer.Tick += playTimer_Tick;
@@ -65,6 +93,16 @@ namespace FaceAndLips
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, delegate { Close(); });
             menuStrip.Items.Add(fileMenu);
+            ToolStripMenuItem editMenu = new ToolStripMenuItem("&Edit");
+            AddMenuItem(editMenu, "Cu&t", Keys.Control | Keys.X, delegate { sequence.CutSelectedItems(wave.MarkerPosition); });
+            AddMenuItem(editMenu, "&Copy", Keys.Control | Keys.C, delegate { sequence.CopySelectedItems(wave.MarkerPosition); });
+            AddMenuItem(editMenu, "&Paste", Keys.Control | Keys.V, delegate { PasteItems(); });
+            AddMenuItem(editMenu, "&Delete", Keys.Delete, delegate { sequence.DeleteSelectedItem(); sequence.Refresh(); });
+            AddMenuItem(editMenu, "Select &all", Keys.Control | Keys.A, delegate { sequence.SelectAllItems(); sequence.OnSelectedRange(); });
+            editMenu.DropDownItems.Add(new ToolStripSeparator());
+            AddMenuItem(editMenu, "Zoom &in", Keys.Control | Keys.Add, delegate { SetZoom(sequence.Zoom * 2F); });
+            AddMenuItem(editMenu, "Zoom &out", Keys.Control | Keys.Subtract, delegate { SetZoom(sequence.Zoom / 2F); });
+            menuStrip.Items.Add(editMenu);
             ToolStripMenuItem toolsMenu = new ToolStripMenuItem("&Tools");
             toolsMenu.DropDownItems.Add("&Timeline...", null, timelineMenuItem_Click);
             menuStrip.Items.Add(toolsMenu);
@@ -99,6 +137,112 @@ namespace FaceAndLips
                 }
             }
             flow.ResumeLayout();
+
+            sequence.renameComboBox.Items.Clear();
+            foreach (TrackItemButton button in itemlist.Values)
+            {
+                sequence.renameComboBox.Items.Add(new ComboBoxItem(button.ItemName, button.Text));
+            }
+        }
+
+        private static void AddMenuItem(ToolStripMenuItem menu, string text, Keys keys, EventHandler handler)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(text, null, handler);
+            item.ShortcutKeys = keys;
+            menu.DropDownItems.Add(item);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            mainSplitContainer.SplitterDistance = mainSplitContainer.Height - wave.Height - sequence.Panels.Count * 60 - 10;
+        }
+
+        /// <summary>
+        /// 新しいキーフレームを OptionValues の形で追加して選択する
+        /// </summary>
+        /// <param name="frame">左端のフレーム</param>
+        /// <param name="track">トラックのインデックス</param>
+        public TrackItem AddItem(string name, string engname, int frame, int track)
+        {
+            TrackItem item = sequence.Panels[track].AddNewTrackItem(name, engname, frame, options.ItemWidth, options.ItemWeight, options.Keyframes);
+            item.ChangeZoomRate(1F, sequence.Zoom);
+            sequence.ClearSelect(false);
+            sequence.AddSelectedItem(item);
+            sequence.OnSelectedRange();
+            return item;
+        }
+
+        private void sequence_TrackDragEnter(object sender, DragEventArgs e)
+        {
+            e.Effect = e.Data.GetDataPresent(typeof(TrackItemButton)) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        /// <summary>
+        /// ドラッグ中の表情をトラック上に仮表示する
+        /// </summary>
+        internal void sequence_TrackDragOver(object sender, DragEventArgs e)
+        {
+            TrackPanel panel = (TrackPanel)sender;
+            TrackItemButton button = e.Data.GetData(typeof(TrackItemButton)) as TrackItemButton;
+            if (button != null)
+            {
+                e.Effect = DragDropEffects.Copy;
+                if (panel.tempItem == null)
+                {
+                    panel.tempItem = new TrackItem(panel, button.ItemName, button.EnglishName, options.ItemWidth, options.ItemWeight, options.Keyframes);
+                    panel.tempItem.ChangeZoomRate(1F, sequence.Zoom);
+                }
+                panel.tempItem.Location = new Point(panel.PointToClient(new Point(e.X, e.Y)).X + panel.Position, 0);
+                panel.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// ドロップした位置に表情のキーフレームを追加する
+        /// </summary>
+        internal void sequence_TrackDragDrop(object sender, DragEventArgs e)
+        {
+            TrackPanel panel = (TrackPanel)sender;
+            TrackItemButton button = e.Data.GetData(typeof(TrackItemButton)) as TrackItemButton;
+            panel.HideTempTrackItem();
+            if (button != null)
+            {
+                int x = panel.PointToClient(new Point(e.X, e.Y)).X + panel.Position;
+                AddItem(button.ItemName, button.EnglishName, (int)Math.Round(x / sequence.Zoom), panel.Index);
+            }
+        }
+
+        /// <summary>
+        /// コピーしたキーフレームをマーカーの位置に貼り付ける
+        /// </summary>
+        public void PasteItems()
+        {
+            int offset = (int)Math.Round(wave.MarkerPosition / sequence.Zoom, MidpointRounding.ToEven);
+            foreach (CopiedTrackItem item in sequence.copiedItems)
+            {
+                item.Position += offset;
+            }
+            sequence.PasteItems(sequence.copiedItems);
+            foreach (CopiedTrackItem item in sequence.copiedItems)
+            {
+                item.Position -= offset;
+            }
+        }
+
+        /// <summary>
+        /// 波形とシーケンスのズームを変える
+        /// </summary>
+        public void SetZoom(float value)
+        {
+            float old = sequence.Zoom;
+            wave.Zoom = value;
+            sequence.Zoom = value;
+            sequence.Position = wave.Position;
+            sequence.TimeLineInterval = wave.TimeLineFrame * value;
+            wave.SetSelectRange(new SelectRange());
+            wave.RefreshWaveGraph(true);
+            SetMarker((int)Math.Round(wave.MarkerPosition * value / old));
         }
 
         private void openModelMenuItem_Click(object sender, EventArgs e)
@@ -168,17 +312,45 @@ namespace FaceAndLips
             wave.MarkerPosition = x;
             wave.Milliseconds = wave.GetMediaPosition(x) / 10000;
             wave.Refresh();
+            foreach (TrackPanel panel in sequence.Panels)
+            {
+                panel.CurrentPosition = x;
+            }
+            sequence.Refresh();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
+            if (e.Modifiers == Keys.None && sequence.renameTrackItem == null)
+            {
+                e.Handled = HotKey(e.KeyCode.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 再生ホットキーと、母音をマーカーの位置に追加するホットキー
+        /// </summary>
+        public bool HotKey(string key)
+        {
             PlayHotKeyType type;
-            if (options.PlayHotKeys.TryGetValue(e.KeyCode.ToString(), out type))
+            string name;
+            int track;
+            if (options.PlayHotKeys.TryGetValue(key, out type))
             {
                 PlayHotKey(type);
-                e.Handled = true;
             }
+            else if (options.HotKeys.TryGetValue(key, out name) && options.TracksForItem.TryGetValue(name, out track))
+            {
+                TrackItemButton button;
+                itemlist.TryGetValue(name, out button);
+                AddItem(name, (button != null) ? button.EnglishName : null, (int)Math.Round(wave.MarkerPosition / sequence.Zoom), track - 1);
+            }
+            else
+            {
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

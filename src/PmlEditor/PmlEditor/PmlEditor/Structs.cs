@@ -36,11 +36,11 @@ namespace FaceAndLips
     {
         public SequencePanel sequence;
         public TableLayoutPanel flow;
-        public Dictionary<string, TrackBaseItem> itemlist;
+        public Dictionary<string, TrackItemButton> itemlist;
         public RenderPanel pmd;
         public WavePanel wave;
 
-        public UndoInfo(SequencePanel _sequence, TableLayoutPanel _flow, Dictionary<string, TrackBaseItem> _itemlist, RenderPanel _pmd, WavePanel _wave)
+        public UndoInfo(SequencePanel _sequence, TableLayoutPanel _flow, Dictionary<string, TrackItemButton> _itemlist, RenderPanel _pmd, WavePanel _wave)
         {
             sequence = _sequence;
             flow = _flow;
