@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using SlimDX;
 using Xunit;
 
+// WinForms under Mono is not thread-safe: the tests make controls one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace FaceAndLips.Tests
 {
     public class ModelTests
@@ -113,7 +116,12 @@ namespace FaceAndLips.Tests
 
         private static IEnumerable<TrackItemButton> Buttons(Control control)
         {
-            return control.Controls.Cast<Control>().SelectMany(c => (c as TrackItemButton) != null ? new[] { (TrackItemButton)c } : Buttons(c));
+            return Find<TrackItemButton>(control);
+        }
+
+        internal static IEnumerable<T> Find<T>(Control control) where T : Control
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => (c as T) != null ? new[] { (T)c } : Find<T>(c));
         }
 
         [Fact]
