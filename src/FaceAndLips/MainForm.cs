@@ -228,6 +228,7 @@ namespace FaceAndLips
             {
                 item.Position -= offset;
             }
+            sequence.OnSelectedRange();
         }
 
         /// <summary>

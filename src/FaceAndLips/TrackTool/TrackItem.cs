@@ -198,7 +198,13 @@ namespace FaceAndLips
             for (int i = 0; i < shape.Length; i++)
                 shape[i] = GetScreenPoint(i, position);
 
-            g.FillPolygon(Selected ? SelectedBrush : (MouseOver || MouseRangeOver) ? OverBrush : NormalBrush, shape);
+            // 底辺で閉じて塗る
+            float bottom = Parent.TrackItemPositionY + TrackPanel.TrackItemHeight;
+            PointF[] area = new PointF[shape.Length + 2];
+            shape.CopyTo(area, 0);
+            area[shape.Length] = new PointF(shape[shape.Length - 1].X, bottom);
+            area[shape.Length + 1] = new PointF(shape[0].X, bottom);
+            g.FillPolygon(Selected ? SelectedBrush : (MouseOver || MouseRangeOver) ? OverBrush : NormalBrush, area);
             g.DrawLines(Selected ? Pens.White : Pens.LightGray, shape);
             g.DrawString(DisplayPosition ? Text + " " + Location.X : Text, Parent.Font, Brushes.White, shape[0].X + 2, Parent.TrackItemPositionY);
 
