@@ -20,6 +20,13 @@ namespace FaceAndLips
         private Dictionary<string, TrackItemButton> itemlist = new Dictionary<string, TrackItemButton>();
         private OptionValues options = new OptionValues();
 
+        // あいうえお、目、口、眉、その他 (OptionValues.TracksForItem の名前)
+        private static readonly string[] TrackItemNames =
+        {
+            StringDecoder2.Decode("Ü¾½"), StringDecoder2.Decode("Ü¾»"), StringDecoder2.Decode("Ü¾¹"), StringDecoder2.Decode("Ü¾·"), StringDecoder2.Decode("Ü¾µ"),
+            StringDecoder2.Decode("zFZL"), StringDecoder2.Decode("rPJLZ"), StringDecoder2.Decode("}MPH"), StringDecoder2.Decode("zK\\")
+        };
+
         // 再生中のマーカー追従用
         private Timer playTimer;
         private PlayHotKeyType playingType;
@@ -105,6 +112,7 @@ namespace FaceAndLips
             menuStrip.Items.Add(editMenu);
             ToolStripMenuItem toolsMenu = new ToolStripMenuItem("&Tools");
             toolsMenu.DropDownItems.Add("&Timeline...", null, timelineMenuItem_Click);
+            toolsMenu.DropDownItems.Add("&Options...", null, optionsMenuItem_Click);
             menuStrip.Items.Add(toolsMenu);
 
             Controls.Add(mainSplitContainer);
@@ -298,6 +306,105 @@ namespace FaceAndLips
                     wave.OriginalWidth = (int)form.TotalFrame;
                 }
             }
+        }
+
+        private void optionsMenuItem_Click(object sender, EventArgs e)
+        {
+            using (OptionForm form = new OptionForm())
+            {
+                SetOptionForm(form);
+                if (form.ShowDialog(this) == DialogResult.OK)
+                {
+                    ApplyOptionForm(form);
+                }
+            }
+        }
+
+        // 母音のホットキー、再生ホットキー (PlayHotKeyType の順)、TrackItemNames の順のトラック
+        private static ComboBox[][] OptionComboBoxes(OptionForm form)
+        {
+            return new ComboBox[][]
+            {
+                new ComboBox[] { form.aHotKeyComboBox, form.iHotKeyComboBox, form.uHotKeyComboBox, form.eHotKeyComboBox, form.oHotKeyComboBox },
+                new ComboBox[] { form.playHotKeyComboBox, form.playCurrentHotKeyComboBox, form.playPrevHotKeyComboBox, form.playRangeHotKeyComboBox, form.playFutureHotKeyComboBox },
+                new ComboBox[] { form.aVmdLocComboBox, form.iVmdLocComboBox, form.uVmdLocComboBox, form.eVmdLocComboBox, form.oVmdLocComboBox, form.eyesVmdComboBox, form.mouseVmdComboBox, form.browVmdComboBox, form.etcVmdComboBox }
+            };
+        }
+
+        /// <summary>
+        /// 現在の OptionValues をオプション画面に入れる
+        /// </summary>
+        internal void SetOptionForm(OptionForm form)
+        {
+            ComboBox[][] combos = OptionComboBoxes(form);
+            foreach (KeyValuePair<string, string> pair in options.HotKeys)
+            {
+                int i = Array.IndexOf(TrackItemNames, pair.Value);
+                if (0 <= i && i < combos[0].Length)
+                {
+                    combos[0][i].Text = pair.Key;
+                }
+            }
+            foreach (KeyValuePair<string, PlayHotKeyType> pair in options.PlayHotKeys)
+            {
+                combos[1][(int)pair.Value].Text = pair.Key;
+            }
+            for (int i = 0; i < combos[2].Length; i++)
+            {
+                int track;
+                if (options.TracksForItem.TryGetValue(TrackItemNames[i], out track))
+                {
+                    combos[2][i].Text = track.ToString();
+                }
+            }
+
+            // コーナーを先に 0 にして、どの幅も受け付けるようにする
+            form.leftXNumericUpDown.Value = 0;
+            form.rightXNumericUpDown.Value = 0;
+            form.widthNumericUpDown.Value = options.ItemWidth;
+            form.rightXNumericUpDown.Value = options.Keyframes[2].X;
+            form.leftXNumericUpDown.Value = options.Keyframes[1].X;
+            form.weightNumericUpDown.Value = options.ItemWeight;
+            form.leftWeightNumericUpDown.Value = options.Keyframes[1].Y;
+            form.rightWeightNumericUpDown.Value = options.Keyframes[2].Y;
+            form.autoBackupCheckBox.Checked = options.AutoBackup;
+            form.autoBackupNumericUpDown.Value = options.AutoBackupDuration;
+            form.backupCountNumericUpDown.Value = options.AutoBackupCount;
+        }
+
+        /// <summary>
+        /// オプション画面の値から新しい OptionValues を作って使う
+        /// </summary>
+        internal void ApplyOptionForm(OptionForm form)
+        {
+            ComboBox[][] combos = OptionComboBoxes(form);
+            Dictionary<string, string> hotkeys = new Dictionary<string, string>();
+            Dictionary<string, PlayHotKeyType> playhotkeys = new Dictionary<string, PlayHotKeyType>();
+            Dictionary<string, int> tracksForItem = new Dictionary<string, int>();
+            for (int i = 0; i < combos[0].Length; i++)
+            {
+                if (combos[0][i].Text != "")
+                {
+                    hotkeys[combos[0][i].Text] = TrackItemNames[i];
+                }
+                if (combos[1][i].Text != "")
+                {
+                    playhotkeys[combos[1][i].Text] = (PlayHotKeyType)i;
+                }
+            }
+            for (int i = 0; i < combos[2].Length; i++)
+            {
+                int track;
+                if (int.TryParse(combos[2][i].Text, out track))
+                {
+                    tracksForItem[TrackItemNames[i]] = track;
+                }
+            }
+            options = new OptionValues((int)form.widthNumericUpDown.Value, (int)form.weightNumericUpDown.Value,
+                new Point((int)form.leftXNumericUpDown.Value, (int)form.leftWeightNumericUpDown.Value),
+                new Point((int)form.rightXNumericUpDown.Value, (int)form.rightWeightNumericUpDown.Value),
+                hotkeys, playhotkeys, tracksForItem, form.autoBackupCheckBox.Checked,
+                (int)form.autoBackupNumericUpDown.Value, (int)form.backupCountNumericUpDown.Value);
         }
 
         private void wave_MouseClick(object sender, MouseEventArgs e)

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace FaceAndLips
 {
-    internal sealed class OptionForm : Form
+    internal sealed partial class OptionForm : Form
     {
         private System.ComponentModel.IContainer components;
         private Panel mainPanel;
