@@ -97,11 +97,12 @@ namespace FaceAndLips
             //
             // aHotKeyComboBox
             //
-            this.aHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.aHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.aHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.aHotKeyComboBox.Location = new System.Drawing.Point(40, 20);
             this.aHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.aHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.aHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // iLabel
             //
@@ -111,11 +112,12 @@ namespace FaceAndLips
             //
             // iHotKeyComboBox
             //
-            this.iHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.iHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.iHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.iHotKeyComboBox.Location = new System.Drawing.Point(40, 46);
             this.iHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.iHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.iHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // uLabel
             //
@@ -125,11 +127,12 @@ namespace FaceAndLips
             //
             // uHotKeyComboBox
             //
-            this.uHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.uHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.uHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.uHotKeyComboBox.Location = new System.Drawing.Point(40, 72);
             this.uHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.uHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.uHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // eLabel
             //
@@ -139,11 +142,12 @@ namespace FaceAndLips
             //
             // eHotKeyComboBox
             //
-            this.eHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.eHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.eHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.eHotKeyComboBox.Location = new System.Drawing.Point(40, 98);
             this.eHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.eHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.eHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // oLabel
             //
@@ -153,11 +157,12 @@ namespace FaceAndLips
             //
             // oHotKeyComboBox
             //
-            this.oHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.oHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.oHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.oHotKeyComboBox.Location = new System.Drawing.Point(40, 124);
             this.oHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.oHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.oHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // hotkeyGroupBox
             //
@@ -183,11 +188,12 @@ namespace FaceAndLips
             //
             // playHotKeyComboBox
             //
-            this.playHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.playHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.playHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.playHotKeyComboBox.Location = new System.Drawing.Point(80, 20);
             this.playHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.playHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.playHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // playCurrentHotKeyLabel
             //
@@ -197,11 +203,12 @@ namespace FaceAndLips
             //
             // playCurrentHotKeyComboBox
             //
-            this.playCurrentHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.playCurrentHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.playCurrentHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.playCurrentHotKeyComboBox.Location = new System.Drawing.Point(80, 46);
             this.playCurrentHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.playCurrentHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.playCurrentHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // playPrevHotKeyLabel
             //
@@ -211,11 +218,12 @@ namespace FaceAndLips
             //
             // playPrevHotKeyComboBox
             //
-            this.playPrevHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.playPrevHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.playPrevHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.playPrevHotKeyComboBox.Location = new System.Drawing.Point(80, 72);
             this.playPrevHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.playPrevHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.playPrevHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // playRangeHotKeyLabel
             //
@@ -225,11 +233,12 @@ namespace FaceAndLips
             //
             // playRangeHotKeyComboBox
             //
-            this.playRangeHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.playRangeHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.playRangeHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.playRangeHotKeyComboBox.Location = new System.Drawing.Point(80, 98);
             this.playRangeHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.playRangeHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.playRangeHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // playFutureHotKeyLabel
             //
@@ -239,11 +248,12 @@ namespace FaceAndLips
             //
             // playFutureHotKeyComboBox
             //
-            this.playFutureHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.playFutureHotKeyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.playFutureHotKeyComboBox.Items.AddRange(new object[] { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" });
             this.playFutureHotKeyComboBox.Location = new System.Drawing.Point(80, 124);
             this.playFutureHotKeyComboBox.Size = new System.Drawing.Size(60, 21);
             this.playFutureHotKeyComboBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HotKeyComboBox_KeyDown);
+            this.playFutureHotKeyComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HotKeyComboBox_KeyPress);
             //
             // playHotKeyGroupBox
             //

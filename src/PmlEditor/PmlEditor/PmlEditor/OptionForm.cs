@@ -107,6 +107,12 @@ namespace FaceAndLips
             }
         }
 
+        // キー名は KeyDown で設定済み。リストの文字検索で選択が変わらないようにする
+        private void HotKeyComboBox_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            e.Handled = true;
+        }
+
         private void widthNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
             if (!Updating)
