@@ -303,7 +303,7 @@ namespace FaceAndLips
                 form.TotalFrame = wave.OriginalWidth;
                 if (form.ShowDialog(this) == DialogResult.OK && string.IsNullOrEmpty(wave.Wavefile))
                 {
-                    wave.OriginalWidth = (int)form.TotalFrame;
+                    wave.OriginalWidth = (int)Math.Round(form.TotalFrame);
                 }
             }
         }
