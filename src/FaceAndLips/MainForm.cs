@@ -427,6 +427,14 @@ namespace FaceAndLips
             sequence.Refresh();
         }
 
+        /// <summary>
+        /// メニューのアクセスキーは Alt を押している時だけ (Mono の MenuStrip は文字キーだけでも反応する)
+        /// </summary>
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return ModifierKeys == Keys.Alt && base.ProcessMnemonic(charCode);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);

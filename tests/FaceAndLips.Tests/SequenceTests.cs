@@ -75,6 +75,18 @@ namespace FaceAndLips.Tests
         }
 
         [Fact]
+        public void PlainLettersLeaveTheMenusShut()
+        {
+            MethodInfo mnemonic = typeof(Control).GetMethod("ProcessMnemonic", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char key in "efx")
+            {
+                Assert.False((bool)mnemonic.Invoke(form, new object[] { key }));
+            }
+            Assert.True(form.Visible);
+            Assert.DoesNotContain(form.MainMenuStrip.Items.Cast<ToolStripMenuItem>(), m => m.DropDown.Visible);
+        }
+
+        [Fact]
         public void ClickAndRangeSelect()
         {
             TrackItem first = AddVowel(30), second = AddVowel(100);
