@@ -130,6 +130,19 @@ namespace FaceAndLips.Tests
         }
 
         [Fact]
+        public void AShorterWaveBringsTheViewBack()
+        {
+            using (WavePanel wave = new WavePanel())
+            {
+                wave.Width = 100;
+                wave.OpenWaveFile(WriteWav(16, 1, 1000, new int[40000]));
+                wave.Position = 1000;
+                wave.OpenWaveFile(WriteWav(16, 1, 1000, new int[10000]));
+                Assert.Equal(300 + WavePanel.MarginWidth - 100, wave.Position);
+            }
+        }
+
+        [Fact]
         public void MediaPositionAndXRoundTrip()
         {
             using (WavePanel wave = new WavePanel())
