@@ -304,7 +304,6 @@ namespace FaceAndLips
                 if (form.ShowDialog(this) == DialogResult.OK && string.IsNullOrEmpty(wave.Wavefile))
                 {
                     wave.OriginalWidth = (int)Math.Round(form.TotalFrame);
-                    wave.Position = wave.Position;
                 }
             }
         }

@@ -130,7 +130,6 @@ namespace FaceAndLips
             data = samples;
             Count = samples.Length;
             OriginalWidth = (int)((long)Count * 30 / format.nSamplesPerSec);
-            Position = Position;
             RefreshWaveGraph(true);
         }
 

@@ -155,6 +155,7 @@ namespace FaceAndLips
                 Refresh();
 
                 OnChangeSequenceWidth();
+                Position = Position;
             }
         }
 
