@@ -48,7 +48,10 @@ namespace FaceAndLips
 
         private void totalTimeNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            frameNnumericUpDown.Value = totalTimeNumericUpDown.Value*30;
+            if (frameNnumericUpDown.Value/30 != totalTimeNumericUpDown.Value)
+            {
+                frameNnumericUpDown.Value = totalTimeNumericUpDown.Value*30;
+            }
         }
 
         private void frameNnumericUpDown_ValueChanged(object sender, EventArgs e)

@@ -99,6 +99,8 @@ namespace FaceAndLips.Tests
                 Assert.Equal(300, form.TotalFrame);
                 form.TotalFrame = 45;
                 Assert.Equal(1.5M, form.TotalTime);
+                form.TotalFrame = 31;
+                Assert.Equal(31M, form.TotalFrame);
             }
         }
 
