@@ -89,7 +89,7 @@ namespace FaceAndLips
 
             if ( !string.IsNullOrEmpty( texlist[0] ) )
             {
-                if ( texlist[0].Substring( texlist[0].Length - 3, 2 ) == S_LO )
+                if ( texlist[0].Length >= 3 && texlist[0].Substring( texlist[0].Length - 3, 2 ) == S_LO )
                 {
                     int index = texturePathes.FindIndex( delegate( String str )
                     {
@@ -138,7 +138,7 @@ namespace FaceAndLips
             }
 
             // スフィアセット
-            if ( texlist.Length > 1 && 
+            if ( texlist.Length > 1 && texlist[1].Length >= 3 &&
                  texlist[1].Substring( texlist[1].Length - 3, 2 ) == S_LO )
             {
                 int index = texturePathes.FindIndex( delegate( String str )

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SlimDX;
@@ -21,7 +22,7 @@ namespace FaceAndLips.Tests
             PmxFile pmx = new PmxFile(ModelFiles.WritePmx());
 
             Assert.Equal("テスト", pmx.Name);
-            Assert.Equal(new[] { 0, 1, 2 }, pmx.Faces);
+            Assert.Equal(new[] { 0, 1, 199 }, pmx.Faces);
             Assert.Equal(WeightType.SDEF, pmx.Vertices[2].WeightType);
             Assert.Equal(new[] { 1, 0 }, pmx.Vertices[2].BoneIndices);
             Assert.Equal(3f, pmx.Vertices[2].SDSF_R1.Z);
@@ -49,6 +50,7 @@ namespace FaceAndLips.Tests
             Assert.Equal(new[] { PanelType.Mouse, PanelType.Eyes, PanelType.Brow, PanelType.Etc, PanelType.Etc }, pmx.Morphs.Select(m => m.PanelType).ToArray());
             Assert.Equal(1f, pmx.Morphs[0].Offsets[0].Position.Y);
             Assert.Equal(0.4f, pmx.Morphs[1].Offsets[0].UV.W);
+            Assert.Equal(199, pmx.Morphs[1].Offsets[0].Index);
             Assert.Equal(1, pmx.Morphs[2].Offsets[0].Index);
             Assert.Equal(1f, pmx.Morphs[2].Offsets[0].Rotation.W);
             Assert.Equal(0.5f, pmx.Morphs[3].Offsets[0].MorphRate);
@@ -60,6 +62,16 @@ namespace FaceAndLips.Tests
             Assert.Equal(2f, body.Position.Y);
             Assert.Equal(1.5f, body.Mass);
             Assert.Equal(DynamicsType.Dynamic, body.DynamicsType);
+            // the bone-local matrix undoes the initial one
+            Assert.Equal(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 },
+                Elements(Matrix.Multiply(body.BoneLocalPosition, body.InitialTransformMatrix)).Select(e => (float)Math.Round(e, 4)));
+        }
+
+        // The elements of a matrix of the SlimDX stand-in, row by row.
+        private static float[] Elements(Matrix m)
+        {
+            object value = typeof(Matrix).GetField("value", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
+            return value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => (float)f.GetValue(value)).ToArray();
         }
 
         [Fact]
@@ -204,6 +216,8 @@ namespace FaceAndLips.Tests
             Assert.Equal(0.6f, multiplied.Diffuse.Red, 5);
             Assert.Equal(2.5f, multiplied.SpecularPower, 5);
             Assert.Equal(1f, multiplied.Specular.Green, 5);
+
+            Assert.Equal(MaterialMorphType.Adding, ((PmxMaterialMorphOffset)morph.Clone()).CalcType);
         }
 
         [Fact]

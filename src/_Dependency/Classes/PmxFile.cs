@@ -62,7 +62,7 @@ namespace FaceAndLips
                 for (int i = 0; i < this.Vertices.Length; ++i) { this.Vertices[i] = new PmxAnalyzableVertex(fs, adduvcount, boneidxsize); }
 
                 // 面
-                IndexConverter conv = GetIndexConverter(vertexidxsize);
+                IndexConverter conv = GetVertexIndexConverter(vertexidxsize);
                 this.Faces = new int[ReadCount(fs, 4)];
                 buffer = Read(fs, this.Faces.Length * vertexidxsize);
                 for (int i = 0; i < this.Faces.Length; ++i) { this.Faces[i] = conv(buffer, i * vertexidxsize); }
@@ -114,6 +114,23 @@ namespace FaceAndLips
                     return TypeConverter.ByteArrayToInt32;
                 default:
                     throw new InvalidDataException("Index size " + size + " is not 1, 2 or 4.");
+            }
+        }
+
+        /// <summary>
+        /// <para>Vertex index reader of 1, 2 or 4 bytes (1 and 2 bytes are unsigned).</para>
+        /// <para>1, 2, 4 バイトの頂点インデックス読み出し (1, 2 バイトは符号なし)。</para>
+        /// </summary>
+        public static IndexConverter GetVertexIndexConverter(int size)
+        {
+            switch (size)
+            {
+                case 1:
+                    return delegate(byte[] buf, int offset) { return buf[offset]; };
+                case 2:
+                    return delegate(byte[] buf, int offset) { return TypeConverter.ByteArrayToUInt16(buf, offset); };
+                default:
+                    return GetIndexConverter(size);
             }
         }
 

@@ -111,6 +111,7 @@ namespace FaceAndLips
             morph.Index = this.Index;
             morph.Position = this.Position;
             morph.Value = this.Value;
+            morph.CalcType = this.CalcType;
             morph.Diffuse = this.Diffuse;
             morph.Specular = this.Specular;
             morph.SpecularPower = this.SpecularPower;

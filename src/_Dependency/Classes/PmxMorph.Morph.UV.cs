@@ -28,7 +28,7 @@ namespace FaceAndLips
         {
             byte[] buffer = new byte[16];
 
-            IndexConverter conv = PmxFile.GetIndexConverter(vertexidxsize);
+            IndexConverter conv = PmxFile.GetVertexIndexConverter(vertexidxsize);
             if (fs.Read(buffer, 0, vertexidxsize) < vertexidxsize) { return; }
             this.Index = conv(buffer, 0);
             

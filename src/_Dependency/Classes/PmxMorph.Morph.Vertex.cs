@@ -67,7 +67,7 @@ namespace FaceAndLips
         {
             byte[] buffer = new byte[12];
 
-            IndexConverter conv = PmxFile.GetIndexConverter(vertexidxsize);
+            IndexConverter conv = PmxFile.GetVertexIndexConverter(vertexidxsize);
             if (fs.Read(buffer, 0, vertexidxsize) < vertexidxsize) { return; }
             this.Index = conv(buffer, 0);
             

@@ -259,7 +259,7 @@ namespace FaceAndLips
             // ボーンのローカル位置を計算する。
             this.BoneLocalPosition = SlimDX.Matrix.Multiply(
                         SlimDX.Matrix.Translation(SlimDX.Vector3.Negate(this.Position)),
-                        SlimDX.Matrix.RotationYawPitchRoll(-this.Angular.Y, -this.Angular.X, -this.Angular.Z));
+                        SlimDX.Matrix.Invert(SlimDX.Matrix.RotationYawPitchRoll(this.Angular.Y, this.Angular.X, this.Angular.Z)));
 
             // 質量、移動減衰、回転減衰、反発力、摩擦力
             this.Mass = TypeConverter.ByteArrayToSingle(buffer, 40);
