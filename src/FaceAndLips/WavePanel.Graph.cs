@@ -99,6 +99,9 @@ namespace FaceAndLips
             DsError.ThrowExceptionForHR(hr);
             hr = control.Run();
             DsError.ThrowExceptionForHR(hr);
+            EventCode code;
+            hr = ((IMediaEvent)graph).WaitForCompletion(-1, out code);
+            DsError.ThrowExceptionForHR(hr);
             hr = control.StopWhenReady();
             DsError.ThrowExceptionForHR(hr);
             hr = seeking.SetPositions(new DsLong(0), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(duration), AMSeekingSeekingFlags.AbsolutePositioning);

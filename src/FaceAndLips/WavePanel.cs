@@ -289,6 +289,10 @@ namespace FaceAndLips
             ScrollBarOriginWidth = (float)Width * (Width - ScrollBarMinWidth - ScrollBarInfoWidth) / (SequenceWidth + MarginWidth) - 1;
             ScrollBarWidth = Math.Max(ScrollBarOriginWidth, ScrollBarMinWidth);
 
+            if (scrollBarBrush != null)
+                scrollBarBrush.Dispose();
+            if (scrollOverBrush != null)
+                scrollOverBrush.Dispose();
             scrollBarBrush
                 = new LinearGradientBrush(new PointF(0, Height - ScrollBarHeight), new PointF(0, Height), Color.White, SystemColors.Control);
             scrollBarBrush.GammaCorrection = true;

@@ -144,7 +144,7 @@ namespace DirectShowLib
         }
     }
 
-    public class FilterGraph : IGraphBuilder, IMediaControl, IMediaSeeking
+    public class FilterGraph : IGraphBuilder, IMediaControl, IMediaEvent, IMediaSeeking
     {
         private readonly List<IBaseFilter> filters = new List<IBaseFilter>();
         private readonly HashSet<SampleGrabber> delivered = new HashSet<SampleGrabber>();
@@ -210,6 +210,13 @@ namespace DirectShowLib
                 }
             }
             clock.Start();
+            return 0;
+        }
+
+        // Run has handed every grabber all of its data, so the stream is complete once it returns.
+        public int WaitForCompletion(int msTimeout, out EventCode pEvCode)
+        {
+            pEvCode = EventCode.Complete;
             return 0;
         }
 

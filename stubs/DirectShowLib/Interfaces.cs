@@ -46,6 +46,16 @@ namespace DirectShowLib
         int StopWhenReady();
     }
 
+    public enum EventCode
+    {
+        Complete = 1
+    }
+
+    public interface IMediaEvent
+    {
+        int WaitForCompletion(int msTimeout, out EventCode pEvCode);
+    }
+
     public interface IMediaSeeking
     {
         int GetDuration(out long pDuration);
