@@ -446,7 +446,7 @@ namespace FaceAndLips
 
             OnSelectedRange();
 
-            Panels[Panels.Count - 1].Refresh();
+            Panels[trackIndex].Refresh();
         }
 
         /// <summary>
