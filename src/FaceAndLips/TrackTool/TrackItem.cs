@@ -65,6 +65,7 @@ namespace FaceAndLips
             TrackItem item = new TrackItem(Parent, ItemName, EnglishName);
             item.x = x;
             item.points = new List<PointF>(points);
+            item.text = text;
             return item;
         }
 
