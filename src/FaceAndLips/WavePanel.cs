@@ -277,8 +277,11 @@ namespace FaceAndLips
                 DsError.ThrowExceptionForHR(hr);
                 if (Found = (PinDir == pd))
                     break;
-          
+                if (Marshal.IsComObject(oPin[0]))
+                    Marshal.ReleaseComObject(oPin[0]);
             }
+            if (Marshal.IsComObject(pinEnum))
+                Marshal.ReleaseComObject(pinEnum);
             if (!Found)
                 return (null);
             return (oPin[0]);
