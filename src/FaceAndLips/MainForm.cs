@@ -23,8 +23,8 @@ namespace FaceAndLips
         // あいうえお、目、口、眉、その他 (OptionValues.TracksForItem の名前)
         private static readonly string[] TrackItemNames =
         {
-            StringDecoder2.Decode("Ü¾½"), StringDecoder2.Decode("Ü¾»"), StringDecoder2.Decode("Ü¾¹"), StringDecoder2.Decode("Ü¾·"), StringDecoder2.Decode("Ü¾µ"),
-            StringDecoder2.Decode("zFZL"), StringDecoder2.Decode("rPJLZ"), StringDecoder2.Decode("}MPH"), StringDecoder2.Decode("zK\\")
+            StringDecoder.Decode("Ü¾½"), StringDecoder.Decode("Ü¾»"), StringDecoder.Decode("Ü¾¹"), StringDecoder.Decode("Ü¾·"), StringDecoder.Decode("Ü¾µ"),
+            StringDecoder.Decode("zFZL"), StringDecoder.Decode("rPJLZ"), StringDecoder.Decode("}MPH"), StringDecoder.Decode("zK\\")
         };
 
         // 再生中のマーカー追従用

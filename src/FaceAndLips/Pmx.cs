@@ -13,9 +13,9 @@ namespace FaceAndLips
     {
         #region---------- Field
 
-        private static readonly string              S_LO                            = StringDecoder2.yu( "LO" );
-        private static readonly string              S_SHORT_EXT_ADD_SPHERE          = StringDecoder2.yu( "\u0011LO^" );
-        private static readonly string              S_SHORT_EXT_MULTIPLE_SPHERAE    = StringDecoder2.yu( "\u0011LOW" );
+        private static readonly string              S_SPHERE_EXT_HEAD               = StringDecoder.Decode( "LO" );
+        private static readonly string              S_SHORT_EXT_ADD_SPHERE          = StringDecoder.Decode( "\u0011LO^" );
+        private static readonly string              S_SHORT_EXT_MULTIPLE_SPHERE     = StringDecoder.Decode( "\u0011LOW" );
 
         public string                               Name;                               // マテリアル名
         public string                               EnglishName;                        // 英語名
@@ -79,7 +79,7 @@ namespace FaceAndLips
             this.FaceCount = BitConverter.ToInt32( buf, 46 );
 
             // テクスチャ
-            string texName  = PmdFile2.GetString( enc, buf, 50, 20 );
+            string texName  = PmdFile.GetString( enc, buf, 50, 20 );
             string[] texlist;
 
             texlist = texName.Split( new char[] { '*' } );
@@ -89,7 +89,7 @@ namespace FaceAndLips
 
             if ( !string.IsNullOrEmpty( texlist[0] ) )
             {
-                if ( texlist[0].Length >= 3 && texlist[0].Substring( texlist[0].Length - 3, 2 ) == S_LO )
+                if ( texlist[0].Length >= 3 && texlist[0].Substring( texlist[0].Length - 3, 2 ) == S_SPHERE_EXT_HEAD )
                 {
                     int index = texturePathes.FindIndex( delegate( String str )
                     {
@@ -103,7 +103,7 @@ namespace FaceAndLips
                     {
                         this.SphereMode = SphereType.Adding;
                     }
-                    else if ( ext == S_SHORT_EXT_MULTIPLE_SPHERAE )
+                    else if ( ext == S_SHORT_EXT_MULTIPLE_SPHERE )
                     {
                         this.SphereMode = SphereType.Multiple;
                     }
@@ -139,7 +139,7 @@ namespace FaceAndLips
 
             // スフィアセット
             if ( texlist.Length > 1 && texlist[1].Length >= 3 &&
-                 texlist[1].Substring( texlist[1].Length - 3, 2 ) == S_LO )
+                 texlist[1].Substring( texlist[1].Length - 3, 2 ) == S_SPHERE_EXT_HEAD )
             {
                 int index = texturePathes.FindIndex( delegate( String str )
                 {
@@ -152,7 +152,7 @@ namespace FaceAndLips
                 {
                     this.SphereMode = SphereType.Adding;
                 }
-                else if ( ext == S_SHORT_EXT_MULTIPLE_SPHERAE )
+                else if ( ext == S_SHORT_EXT_MULTIPLE_SPHERE )
                 {
                     this.SphereMode = SphereType.Multiple;
                 }
@@ -322,7 +322,7 @@ namespace FaceAndLips
                 return;
             }
 
-            this.Name       = PmdFile2.GetString( enc, buf, 0, 20 );
+            this.Name       = PmdFile.GetString( enc, buf, 0, 20 );
             this.Parent     = BitConverter.ToInt16( buf, 20 );
             this.LinkBoneIndex = BitConverter.ToInt16( buf, 22 );
             this.InhereBoneIndex = BitConverter.ToInt16( buf, 25 );
@@ -636,7 +636,7 @@ namespace FaceAndLips
 
             this.MorphType = MorphType.Vertex;
 
-            this.Name = PmdFile2.GetString( enc, buf, 0, 20 );
+            this.Name = PmdFile.GetString( enc, buf, 0, 20 );
             switch ( buf[24] )
             {
                 case 0x00:

@@ -50,7 +50,7 @@ namespace FaceAndLips
 
             // 名前。
             if (fs.Read(buffer, 0, 50) < 50) { return; }
-            this.Name = PmdFile2.GetString(enc, buffer, 0, 50);
+            this.Name = PmdFile.GetString(enc, buffer, 0, 50);
 
             this.Special = true;
             this.Items = new List<PmxDisplayFrameItem>();

@@ -117,7 +117,7 @@ namespace FaceAndLips
             if (fs.Read(buffer, 0, 83) < 83) { return; }
 
             // 名前をシフトJISからUTF16に変換する。
-            this.Name = PmdFile2.GetString(enc, buffer, 0, 20);
+            this.Name = PmdFile.GetString(enc, buffer, 0, 20);
 
             // ボーン インデックス
             this.RelatedBoneIndex = TypeConverter.ByteArrayToInt16(buffer, 20);

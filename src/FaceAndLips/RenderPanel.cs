@@ -19,7 +19,7 @@ namespace FaceAndLips
         {
             if (Path.GetExtension(path).ToLower() == ".pmd")
             {
-                Model = new PmdFile2(path);
+                Model = new PmdFile(path);
             }
             else
             {

@@ -77,7 +77,7 @@ namespace FaceAndLips.Tests
         [Fact]
         public void ReadsPmd()
         {
-            PmdFile2 pmd = new PmdFile2(ModelFiles.WritePmd());
+            PmdFile pmd = new PmdFile(ModelFiles.WritePmd());
 
             Assert.Equal("テスト", pmd.Name);
             Assert.Equal("Test", pmd.EnglishName);
@@ -149,12 +149,12 @@ namespace FaceAndLips.Tests
         }
 
         [Fact]
-        public void StringDecoder2Decodes()
+        public void StringDecoderDecodes()
         {
-            Assert.Equal("A", StringDecoder2.Decode("~"));
-            Assert.Equal("あ", StringDecoder2.Decode("Ü¾½"));
-            Assert.Equal("Eyes", StringDecoder2.Decode("zFZL"));
-            Assert.Equal(".spa", StringDecoder2.yu("\u0011LO^"));
+            Assert.Equal("A", StringDecoder.Decode("~"));
+            Assert.Equal("あ", StringDecoder.Decode("Ü¾½"));
+            Assert.Equal("Eyes", StringDecoder.Decode("zFZL"));
+            Assert.Equal(".spa", StringDecoder.Decode("\u0011LO^"));
         }
 
         [Fact]

@@ -3,7 +3,7 @@ using System.Text;
 namespace FaceAndLips
 {
     // 埋め込み文字列の復号
-    internal static class StringDecoder2
+    internal static class StringDecoder
     {
         // 各文字を 0x3F で XOR した値を UTF-8 のバイト列として復号する
         public static string Decode( string text )
@@ -14,11 +14,6 @@ namespace FaceAndLips
                 buf[i] = (byte)( text[i] ^ 0x3F );
             }
             return Encoding.UTF8.GetString( buf );
-        }
-
-        public static string yu( string text )
-        {
-            return Decode( text );
         }
     }
 }

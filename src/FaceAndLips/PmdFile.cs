@@ -7,7 +7,7 @@ namespace FaceAndLips
     /// <para>PMD file class. - Reads a PMD model into the PMX classes.</para>
     /// <para>PMDファイルクラス。 - PMD モデルを PMX のクラスに読み込む。</para>
     /// </summary>
-    internal sealed class PmdFile2 : PmxFile
+    internal sealed class PmdFile : PmxFile
     {
         public string[] ToonFileNames = new string[10];
 
@@ -19,7 +19,7 @@ namespace FaceAndLips
         /// <para>PMD file path.</para>
         /// <para>PMDファイルのパス。</para>
         /// </param>
-        public PmdFile2(string path)
+        public PmdFile(string path)
         {
             Encoding enc = Encoding.GetEncoding(932);
 
