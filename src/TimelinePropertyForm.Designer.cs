@@ -8,12 +8,12 @@ namespace FaceAndLips
             this.totalTimeNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.seclabel = new System.Windows.Forms.Label();
             this.frameLabel = new System.Windows.Forms.Label();
-            this.frameNnumericUpDown = new System.Windows.Forms.NumericUpDown();
+            this.frameNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.totalFrameLabel = new System.Windows.Forms.Label();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.totalTimeNumericUpDown)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.frameNnumericUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.frameNumericUpDown)).BeginInit();
             this.SuspendLayout();
             //
             // totaltimeLabel
@@ -42,12 +42,12 @@ namespace FaceAndLips
             this.frameLabel.Location = new System.Drawing.Point(12, 46);
             this.frameLabel.Text = "Frames";
             //
-            // frameNnumericUpDown
+            // frameNumericUpDown
             //
-            this.frameNnumericUpDown.Location = new System.Drawing.Point(90, 42);
-            this.frameNnumericUpDown.Maximum = new decimal(1080000);
-            this.frameNnumericUpDown.Size = new System.Drawing.Size(90, 20);
-            this.frameNnumericUpDown.ValueChanged += new System.EventHandler(this.frameNnumericUpDown_ValueChanged);
+            this.frameNumericUpDown.Location = new System.Drawing.Point(90, 42);
+            this.frameNumericUpDown.Maximum = new decimal(1080000);
+            this.frameNumericUpDown.Size = new System.Drawing.Size(90, 20);
+            this.frameNumericUpDown.ValueChanged += new System.EventHandler(this.frameNumericUpDown_ValueChanged);
             //
             // totalFrameLabel
             //
@@ -78,7 +78,7 @@ namespace FaceAndLips
             this.Controls.Add(this.totalTimeNumericUpDown);
             this.Controls.Add(this.seclabel);
             this.Controls.Add(this.frameLabel);
-            this.Controls.Add(this.frameNnumericUpDown);
+            this.Controls.Add(this.frameNumericUpDown);
             this.Controls.Add(this.totalFrameLabel);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
@@ -88,7 +88,7 @@ namespace FaceAndLips
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Timeline";
             ((System.ComponentModel.ISupportInitialize)(this.totalTimeNumericUpDown)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.frameNnumericUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.frameNumericUpDown)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

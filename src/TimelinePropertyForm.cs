@@ -17,7 +17,7 @@ namespace FaceAndLips
         private Button okButton;
         private Button cancelButton;
         private Label frameLabel;
-        private NumericUpDown frameNnumericUpDown;
+        private NumericUpDown frameNumericUpDown;
         private Label totalFrameLabel;
 
         public TimelinePropertyForm()
@@ -42,21 +42,21 @@ namespace FaceAndLips
 
         public decimal TotalFrame
         {
-            get { return frameNnumericUpDown.Value; }
-            set { frameNnumericUpDown.Value = value; }
+            get { return frameNumericUpDown.Value; }
+            set { frameNumericUpDown.Value = value; }
         }
 
         private void totalTimeNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (frameNnumericUpDown.Value/30 != totalTimeNumericUpDown.Value)
+            if (frameNumericUpDown.Value/30 != totalTimeNumericUpDown.Value)
             {
-                frameNnumericUpDown.Value = totalTimeNumericUpDown.Value*30;
+                frameNumericUpDown.Value = totalTimeNumericUpDown.Value*30;
             }
         }
 
-        private void frameNnumericUpDown_ValueChanged(object sender, EventArgs e)
+        private void frameNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            totalTimeNumericUpDown.Value = frameNnumericUpDown.Value/30;
+            totalTimeNumericUpDown.Value = frameNumericUpDown.Value/30;
         }
     }
 }
