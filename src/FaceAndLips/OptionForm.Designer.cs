@@ -40,8 +40,8 @@ namespace FaceAndLips
             this.rightWeightNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.rightXLabel = new System.Windows.Forms.Label();
             this.rightXNumericUpDown = new System.Windows.Forms.NumericUpDown();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.rightPerLabel = new System.Windows.Forms.Label();
+            this.leftPerLabel = new System.Windows.Forms.Label();
             this.systemGroupBox = new System.Windows.Forms.GroupBox();
             this.minLabel = new System.Windows.Forms.Label();
             this.autoBackupNumericUpDown = new System.Windows.Forms.NumericUpDown();
@@ -59,7 +59,7 @@ namespace FaceAndLips
             this.playPrevHotKeyComboBox = new System.Windows.Forms.ComboBox();
             this.playFutureHotKeyLabel = new System.Windows.Forms.Label();
             this.playRangeHotKeyLabel = new System.Windows.Forms.Label();
-            this.vmpLocationGroupBox = new System.Windows.Forms.GroupBox();
+            this.vmdLocationGroupBox = new System.Windows.Forms.GroupBox();
             this.oVmdLocComboBox = new System.Windows.Forms.ComboBox();
             this.oVmdLabel = new System.Windows.Forms.Label();
             this.eVmdLocComboBox = new System.Windows.Forms.ComboBox();
@@ -388,29 +388,29 @@ namespace FaceAndLips
             this.etcVmdComboBox.Location = new System.Drawing.Point(165, 98);
             this.etcVmdComboBox.Size = new System.Drawing.Size(60, 21);
             //
-            // vmpLocationGroupBox
+            // vmdLocationGroupBox
             //
-            this.vmpLocationGroupBox.Location = new System.Drawing.Point(310, 10);
-            this.vmpLocationGroupBox.Size = new System.Drawing.Size(230, 160);
-            this.vmpLocationGroupBox.Text = "Tracks";
-            this.vmpLocationGroupBox.Controls.Add(this.aVmdLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.aVmdLocComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.iVmdLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.iVmdLocComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.uVmdLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.uVmdLocComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.eVmdLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.eVmdLocComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.oVmdLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.oVmdLocComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.eyesLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.eyesVmdComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.mouseLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.mouseVmdComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.browLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.browVmdComboBox);
-            this.vmpLocationGroupBox.Controls.Add(this.etcLabel);
-            this.vmpLocationGroupBox.Controls.Add(this.etcVmdComboBox);
+            this.vmdLocationGroupBox.Location = new System.Drawing.Point(310, 10);
+            this.vmdLocationGroupBox.Size = new System.Drawing.Size(230, 160);
+            this.vmdLocationGroupBox.Text = "Tracks";
+            this.vmdLocationGroupBox.Controls.Add(this.aVmdLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.aVmdLocComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.iVmdLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.iVmdLocComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.uVmdLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.uVmdLocComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.eVmdLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.eVmdLocComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.oVmdLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.oVmdLocComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.eyesLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.eyesVmdComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.mouseLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.mouseVmdComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.browLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.browVmdComboBox);
+            this.vmdLocationGroupBox.Controls.Add(this.etcLabel);
+            this.vmdLocationGroupBox.Controls.Add(this.etcVmdComboBox);
             //
             // widthLabel
             //
@@ -483,11 +483,11 @@ namespace FaceAndLips
             this.leftWeightNumericUpDown.Value = new decimal(100);
             this.leftWeightNumericUpDown.ValueChanged += new System.EventHandler(this.leftWeightNumericUpDown_ValueChanged);
             //
-            // label1
+            // leftPerLabel
             //
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(122, 49);
-            this.label1.Text = "%";
+            this.leftPerLabel.AutoSize = true;
+            this.leftPerLabel.Location = new System.Drawing.Point(122, 49);
+            this.leftPerLabel.Text = "%";
             //
             // leftGroupBox
             //
@@ -498,7 +498,7 @@ namespace FaceAndLips
             this.leftGroupBox.Controls.Add(this.leftXNumericUpDown);
             this.leftGroupBox.Controls.Add(this.leftWeightLabel);
             this.leftGroupBox.Controls.Add(this.leftWeightNumericUpDown);
-            this.leftGroupBox.Controls.Add(this.label1);
+            this.leftGroupBox.Controls.Add(this.leftPerLabel);
             //
             // rightXLabel
             //
@@ -530,11 +530,11 @@ namespace FaceAndLips
             this.rightWeightNumericUpDown.Value = new decimal(100);
             this.rightWeightNumericUpDown.ValueChanged += new System.EventHandler(this.rightWeightNumericUpDown_ValueChanged);
             //
-            // label2
+            // rightPerLabel
             //
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(122, 49);
-            this.label2.Text = "%";
+            this.rightPerLabel.AutoSize = true;
+            this.rightPerLabel.Location = new System.Drawing.Point(122, 49);
+            this.rightPerLabel.Text = "%";
             //
             // rightGroupBox
             //
@@ -545,7 +545,7 @@ namespace FaceAndLips
             this.rightGroupBox.Controls.Add(this.rightXNumericUpDown);
             this.rightGroupBox.Controls.Add(this.rightWeightLabel);
             this.rightGroupBox.Controls.Add(this.rightWeightNumericUpDown);
-            this.rightGroupBox.Controls.Add(this.label2);
+            this.rightGroupBox.Controls.Add(this.rightPerLabel);
             //
             // defaultGroupBox
             //
@@ -615,7 +615,7 @@ namespace FaceAndLips
             this.mainPanel.Size = new System.Drawing.Size(580, 370);
             this.mainPanel.Controls.Add(this.hotkeyGroupBox);
             this.mainPanel.Controls.Add(this.playHotKeyGroupBox);
-            this.mainPanel.Controls.Add(this.vmpLocationGroupBox);
+            this.mainPanel.Controls.Add(this.vmdLocationGroupBox);
             this.mainPanel.Controls.Add(this.defaultGroupBox);
             this.mainPanel.Controls.Add(this.systemGroupBox);
             //

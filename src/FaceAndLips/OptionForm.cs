@@ -37,8 +37,8 @@ namespace FaceAndLips
         internal NumericUpDown rightWeightNumericUpDown;
         private Label rightXLabel;
         internal NumericUpDown rightXNumericUpDown;
-        private Label label2;
-        private Label label1;
+        private Label rightPerLabel;
+        private Label leftPerLabel;
         private GroupBox systemGroupBox;
         private Label minLabel;
         internal NumericUpDown autoBackupNumericUpDown;
@@ -56,7 +56,7 @@ namespace FaceAndLips
         internal ComboBox playPrevHotKeyComboBox;
         private Label playFutureHotKeyLabel;
         private Label playRangeHotKeyLabel;
-        private GroupBox vmpLocationGroupBox;
+        private GroupBox vmdLocationGroupBox;
         internal ComboBox oVmdLocComboBox;
         private Label oVmdLabel;
         internal ComboBox eVmdLocComboBox;
