@@ -17,9 +17,9 @@ namespace FaceAndLips
         public WeightType WeightType;
         public int[] BoneIndices;
         public float[] BoneWeights;
-        public Vector3 SDSF_C;
-        public Vector3 SDSF_R0;
-        public Vector3 SDSF_R1;
+        public Vector3 SDEF_C;
+        public Vector3 SDEF_R0;
+        public Vector3 SDEF_R1;
         public float EdgeRate;
 
         /// <summary>
@@ -101,9 +101,9 @@ namespace FaceAndLips
             if (this.WeightType == WeightType.SDEF)
             {
                 if (fs.Read(buffer, 0, 36) < 36) { return; }
-                this.SDSF_C = ReadVector3(buffer, 0);
-                this.SDSF_R0 = ReadVector3(buffer, 12);
-                this.SDSF_R1 = ReadVector3(buffer, 24);
+                this.SDEF_C = ReadVector3(buffer, 0);
+                this.SDEF_R0 = ReadVector3(buffer, 12);
+                this.SDEF_R1 = ReadVector3(buffer, 24);
             }
 
             if (fs.Read(buffer, 0, 4) < 4) { return; }

@@ -67,9 +67,9 @@ namespace FaceAndLips
                     Weight0 = _vertex.BoneWeights[0];
                     Weight1 = 1f - _vertex.BoneWeights[0];
                     Weight2 = 0f;
-                    SdefC = _vertex.SDSF_C;
-                    SdefR0 = _vertex.SDSF_R0;
-                    SdefR1 = _vertex.SDSF_R1;
+                    SdefC = _vertex.SDEF_C;
+                    SdefR0 = _vertex.SDEF_R0;
+                    SdefR1 = _vertex.SDEF_R1;
                     break;
             }
             Normal = _vertex.Normal;

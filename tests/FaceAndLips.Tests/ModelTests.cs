@@ -25,7 +25,7 @@ namespace FaceAndLips.Tests
             Assert.Equal(new[] { 0, 1, 199 }, pmx.Faces);
             Assert.Equal(WeightType.SDEF, pmx.Vertices[2].WeightType);
             Assert.Equal(new[] { 1, 0 }, pmx.Vertices[2].BoneIndices);
-            Assert.Equal(3f, pmx.Vertices[2].SDSF_R1.Z);
+            Assert.Equal(3f, pmx.Vertices[2].SDEF_R1.Z);
             Assert.Equal(4f, pmx.Vertices[0].AddingUV[0].W);
 
             PmxMaterial mat = pmx.Materials[0];
@@ -166,7 +166,7 @@ namespace FaceAndLips.Tests
                 v.WeightType = type;
                 v.BoneIndices = bones;
                 v.BoneWeights = weights;
-                v.SDSF_C = new Vector3(1, 2, 3);
+                v.SDEF_C = new Vector3(1, 2, 3);
                 return new PmxVertex(v);
             };
 
