@@ -119,12 +119,12 @@ namespace FaceAndLips
             set { timeLineInterval = value; }
         }
 
-        private int tileLineFrame = 6;
+        private int timeLineFrame = 6;
 
         public int TimeLineFrame
         {
-            get { return tileLineFrame; }
-            set { tileLineFrame = value; }
+            get { return timeLineFrame; }
+            set { timeLineFrame = value; }
         }
 
         private SelectRange trackitemRange;
@@ -207,7 +207,7 @@ namespace FaceAndLips
         }
 
 
-        public void SizeChangedWidhoutEvent()
+        public void SizeChangedWithoutEvent()
         {
             if (images != null && images[0] != null && Height - ScrollBarHeight != images[0].Height)
                 RefreshWaveGraph(true);
@@ -505,7 +505,7 @@ namespace FaceAndLips
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            SizeChangedWidhoutEvent();
+            SizeChangedWithoutEvent();
         }
 
         public void SetTrackItemRange(SelectRange range)
@@ -528,9 +528,9 @@ namespace FaceAndLips
         }
 
 
-        public int GetXPosition(long milisec)
+        public int GetXPosition(long mediaPosition)
         {
-            return (int)Math.Round((milisec / 10000000.0) * Zoom * 30.0);
+            return (int)Math.Round((mediaPosition / 10000000.0) * Zoom * 30.0);
         }
 
         public long GetMediaPosition(long x)
