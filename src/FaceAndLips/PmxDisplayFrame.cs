@@ -114,7 +114,7 @@ namespace FaceAndLips
             
             // アイテムの数。
             if (fs.Read(buffer, 0, 4) < 4) { return; }
-            int itemsCount = (int)TypeConverter.ByteArrayToInt32(buffer, 0);
+            int itemsCount = TypeConverter.ByteArrayToInt32(buffer, 0);
             if (itemsCount < 0 || itemsCount > fs.Length - fs.Position) { return; }
             this.Items = new List<PmxDisplayFrameItem>(itemsCount);
             for (int i = 0; i < itemsCount; ++i) { this.Items.Add(new PmxDisplayFrameItem(fs, boneidxsize, morphidxsize)); }

@@ -123,7 +123,7 @@ namespace FaceAndLips
             this.RelatedBoneIndex = TypeConverter.ByteArrayToInt16(buffer, 20);
 
             // 剛体グループインデックス / 剛体グループターゲット
-            this.Group = (int)buffer[22];
+            this.Group = buffer[22];
             this.NonCollisionGroupFlags = TypeConverter.ByteArrayToUInt16(buffer, 23);
 
             // 形状
@@ -205,7 +205,7 @@ namespace FaceAndLips
             if (fs.Read(buffer, 0, 61) < 61) { return; }
 
             // 剛体グループインデックス / 剛体グループターゲット
-            this.Group = (int)buffer[0];
+            this.Group = buffer[0];
             this.NonCollisionGroupFlags = TypeConverter.ByteArrayToUInt16(buffer, 1);
 
             // 形状

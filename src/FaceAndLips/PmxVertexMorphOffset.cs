@@ -26,7 +26,7 @@ namespace FaceAndLips
 
             if (fs.Read(buffer, 0, 16) < 16) { return; }
 
-            this.Index = (int)TypeConverter.ByteArrayToInt32(buffer, 0);
+            this.Index = TypeConverter.ByteArrayToInt32(buffer, 0);
             this.Position = new SlimDX.Vector3(
                         TypeConverter.ByteArrayToSingle(buffer, 4),
                         TypeConverter.ByteArrayToSingle(buffer, 8),

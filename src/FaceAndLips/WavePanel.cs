@@ -45,7 +45,7 @@ namespace FaceAndLips
             }
             set
             {
-                position = (int)((float)Position * value / zoom);
+                position = (int)(Position * value / zoom);
                 zoom = value;
                 OriginalWidth = OriginalWidth;
                 Position = Position;
@@ -238,7 +238,7 @@ namespace FaceAndLips
                 {
                     // DirectShow の代替 (stubs/DirectShowLib) のグラフは COM オブジェクトではない
                     if (Marshal.IsComObject(filterGraph))
-                        Marshal.ReleaseComObject(filterGraph as object);
+                        Marshal.ReleaseComObject(filterGraph);
                     filterGraph = null;
                     isVideo = false;
                 }
@@ -316,11 +316,11 @@ namespace FaceAndLips
         }
         private int GetData16bit(byte[] buf, int idx)
         {
-            return (int)BitConverter.ToInt16(buf, idx);
+            return BitConverter.ToInt16(buf, idx);
         }
         private int GetData8bit(byte[] buf, int idx)
         {
-            return ((int)buf[idx] - 128) * 256;
+            return (buf[idx] - 128) * 256;
         }
         #endregion
 
@@ -337,7 +337,7 @@ namespace FaceAndLips
         {
             get
             {
-                return (int)(((long)data.Length * 1000) / (long)WaveFormat.nSamplesPerSec);
+                return (int)(((long)data.Length * 1000) / WaveFormat.nSamplesPerSec);
             }
         }
         public int DataLength
@@ -363,7 +363,7 @@ namespace FaceAndLips
 
                 playing = true;
                 if (end < 0)
-                    return (long)((long)SequenceWidth * (10000000f / (30 * Zoom)));
+                    return (long)(SequenceWidth * (10000000f / (30 * Zoom)));
                 else
                     return end;
 
@@ -377,8 +377,8 @@ namespace FaceAndLips
                 if (end < 0 || end >= duration)
                     end = duration;
 
-                if (end > (long)((long)SequenceWidth * (10000000f / (30 * Zoom))))
-                    end = (long)((long)SequenceWidth * (10000000f / (30 * Zoom)));
+                if (end > (long)(SequenceWidth * (10000000f / (30 * Zoom))))
+                    end = (long)(SequenceWidth * (10000000f / (30 * Zoom)));
 
                 hr = mediaSeeking.SetPositions(new DsLong(start), AMSeekingSeekingFlags.AbsolutePositioning, new DsLong(end), AMSeekingSeekingFlags.AbsolutePositioning);
                 DsError.ThrowExceptionForHR(hr);
@@ -431,7 +431,7 @@ namespace FaceAndLips
         {
             if (playing && emptyPlaying)
             {
-                return (long)stopwatch.ElapsedMilliseconds * 10000 + emptyStart;
+                return stopwatch.ElapsedMilliseconds * 10000 + emptyStart;
             }
 
             if (mediaSeeking != null)
@@ -626,7 +626,7 @@ namespace FaceAndLips
             if (filterGraph != null)
             {
                 if (Marshal.IsComObject(filterGraph))
-                    Marshal.ReleaseComObject(filterGraph as object);
+                    Marshal.ReleaseComObject(filterGraph);
                 filterGraph = null;
             }
         }

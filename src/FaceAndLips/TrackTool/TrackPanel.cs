@@ -53,7 +53,7 @@ namespace FaceAndLips
             WeightLine = WeightLineType.None;
 
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
-            rangeBrush = new SolidBrush(Color.FromArgb(100, (int)Color.FromArgb(255, 255, 153, 18).R, (int)Color.FromArgb(255, 255, 153, 18).G, (int)Color.FromArgb(255, 255, 153, 18).B));
+            rangeBrush = new SolidBrush(Color.FromArgb(100, Color.FromArgb(255, 255, 153, 18).R, Color.FromArgb(255, 255, 153, 18).G, Color.FromArgb(255, 255, 153, 18).B));
 
             AllowDrop = true;
             SetStyle(System.Windows.Forms.ControlStyles.ResizeRedraw |
