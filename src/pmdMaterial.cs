@@ -1,7 +1,4 @@
-using System.Windows.Forms;
 using Direct3D = SlimDX.Direct3D9;
-using DirectInput = SlimDX.DirectInput;
-using Mathematics = SlimDX;
 
 namespace FaceAndLips {
 	struct pmdMaterial {
