@@ -15,7 +15,7 @@ namespace FaceAndLips
             Refresh();
         }
 
-        private static int CompareByLength(TrackItem a, TrackItem b)
+        private static int CompareByPosition(TrackItem a, TrackItem b)
         {
             return a.Location.X.CompareTo(b.Location.X);
         }

@@ -161,7 +161,7 @@ namespace FaceAndLips
         /// </summary>
         public void Sort()
         {
-            Items.Sort(new Comparison<TrackItem>(CompareByLength));
+            Items.Sort(new Comparison<TrackItem>(CompareByPosition));
         }
 
         /// <summary>
